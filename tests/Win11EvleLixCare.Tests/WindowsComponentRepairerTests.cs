@@ -11,15 +11,19 @@ namespace Win11EvleLixCare.Tests
         private readonly string _systemRoot = Directory.CreateTempSubdirectory("evlelix-root-").FullName;
         private readonly string _log;
 
-        public WindowsComponentRepairerTests()
+        static WindowsComponentRepairerTests()
         {
-            _log = Path.Combine(_systemRoot, "calls.log");
             string stubs = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(stubs, "stubs", "windows")))
             {
                 stubs = Path.GetDirectoryName(stubs)!;
             }
             Environment.SetEnvironmentVariable("PATH", Path.Combine(stubs, "stubs", "windows") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        }
+
+        public WindowsComponentRepairerTests()
+        {
+            _log = Path.Combine(_systemRoot, "calls.log");
             Environment.SetEnvironmentVariable("SystemRoot", _systemRoot);
             Environment.SetEnvironmentVariable("WINDOWS_STUB_LOG", _log);
         }
