@@ -51,7 +51,7 @@ namespace Win11_EvleLixCare
             Close();
         }
 
-        private void ResolveButton_Click(object sender, RoutedEventArgs e)
+        private async void ResolveButton_Click(object sender, RoutedEventArgs e)
         {
             // Each row's button carries its bound item in Tag, which is how the clicked finding is
             // identified.
@@ -117,9 +117,8 @@ namespace Win11_EvleLixCare
                     {
                         MessageBox.Show($"'{diagName}' 항목에 대한 자동 복구 프로세스를 백그라운드에서 실행합니다.", "새솔 AI 자동 복구", MessageBoxButton.OK, MessageBoxImage.Information);
                         // The repair runs off the UI thread; only the option flags set above are
-                        // passed, and any exception it throws is not caught by the surrounding
-                        // try, which covers only the synchronous part.
-                        Task.Run(async () =>
+                        // passed. It is awaited, so an exception it throws reaches the catch below.
+                        await Task.Run(async () =>
                         {
                             await repairer.RunFullRepairAsync(options);
                             // UI elements and MessageBox must be touched on the dispatcher thread,

@@ -32,6 +32,8 @@ namespace Win11EvleLixCare.Tests
         public void LearnsForgetsAndResetsKeywords()
         {
             IntentScorer.ClearAllLearnedKeywords();
+            // An empty keyword would match every query, so it is not learned.
+            Assert.StartsWith("학습 실패", IntentScorer.LearnKeyword("  ", "printer_spooler"));
             Assert.Null(IntentScorer.GetBestMatch("뿌잉뿌잉 해줘").Category);
 
             Assert.StartsWith("학습 완료", IntentScorer.LearnKeyword(" 뿌잉뿌잉 ", "printer_spooler"));

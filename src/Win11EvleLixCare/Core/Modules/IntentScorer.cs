@@ -449,10 +449,9 @@ namespace Win11EvleLixCare.Core.Modules
         /// <summary>
         /// 로컬 학습 키워드 파일 저장
         /// </summary>
-        public static void SaveLearnedKeywords(LearnedKeywordsData data)
+        public static bool SaveLearnedKeywords(LearnedKeywordsData data)
         {
-            // Write failures are silently swallowed. The LearnKeyword and Remove messages report
-            // success even when nothing was saved.
+            // Returns false when the write fails, so that callers report the failure.
             try
             {
                 string dir = Path.GetDirectoryName(SavePath)!;
@@ -464,8 +463,9 @@ namespace Win11EvleLixCare.Core.Modules
                 // partway through can leave a truncated file, and the next load would then treat
                 // it as empty.
                 File.WriteAllText(SavePath, json);
+                return true;
             }
-            catch { }
+            catch { return false; }
         }
 
         /// <summary>
@@ -474,6 +474,12 @@ namespace Win11EvleLixCare.Core.Modules
         public static string LearnKeyword(string newKeyword, string categoryNameOrId)
         {
             newKeyword = newKeyword.Trim();
+            // An empty keyword would match every query once merged, so it is refused. A null
+            // argument throws at Trim.
+            if (newKeyword.Length == 0)
+            {
+                return "학습 실패: 학습할 키워드가 비어 있습니다.";
+            }
             // Both the ID and DisplayName are compared lowercased. DisplayName matches by
             // substring, so a short input can hit several categories, and the first one in
             // declaration order wins.
@@ -483,10 +489,8 @@ namespace Win11EvleLixCare.Core.Modules
             // category.
             var allCategories = _defaultCategories;
             var targetCat = allCategories.FirstOrDefault(c =>
-                c.CategoryId.ToLower() == categoryNameOrId || c.DisplayName.ToLower().Contains(categoryNameOrId));
+                c.CategoryId.ToLower() == categoryNameOrId || (categoryNameOrId.Length > 0 && c.DisplayName.ToLower().Contains(categoryNameOrId)));
 
-            // The keyword is not checked for being empty, and an empty keyword would match every
-            // query once merged. A null argument throws at Trim before this point.
             if (targetCat == null)
             {
                 return $"매핑할 대상을 찾지 못했습니다. 카테고리 이름이나 ID를 확인해 주세요. (예: 프린터 스풀러 정리)";
@@ -504,7 +508,7 @@ namespace Win11EvleLixCare.Core.Modules
                 AddedAt = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
             });
 
-            SaveLearnedKeywords(data);
+            if (!SaveLearnedKeywords(data)) return $"학습 실패: '{newKeyword}' 학습 데이터를 저장하지 못했습니다.";
             return $"학습 완료: '{newKeyword}' → [{targetCat.DisplayName}] 매핑 저장됨.";
         }
 
@@ -519,7 +523,7 @@ namespace Win11EvleLixCare.Core.Modules
             int removed = data.Keywords.RemoveAll(k => k.Keyword.Equals(keyword.Trim(), StringComparison.OrdinalIgnoreCase));
             if (removed > 0)
             {
-                SaveLearnedKeywords(data);
+                if (!SaveLearnedKeywords(data)) return $"삭제 실패: '{keyword}' 학습 데이터를 저장하지 못했습니다.";
                 return $"삭제 완료: '{keyword}' 학습 데이터가 삭제되었습니다.";
             }
             return $"삭제 실패: '{keyword}' 학습 데이터를 찾을 수 없습니다.";
@@ -531,7 +535,7 @@ namespace Win11EvleLixCare.Core.Modules
         public static string ClearAllLearnedKeywords()
         {
             // This overwrites the file with an empty Keywords list rather than deleting it.
-            SaveLearnedKeywords(new LearnedKeywordsData());
+            if (!SaveLearnedKeywords(new LearnedKeywordsData())) return "초기화 실패: 학습 데이터를 저장하지 못했습니다.";
             return "모든 사용자 학습 데이터가 초기화되었습니다.";
         }
     }
