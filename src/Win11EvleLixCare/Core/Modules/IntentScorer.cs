@@ -427,10 +427,11 @@ namespace Win11EvleLixCare.Core.Modules
         /// <summary>
         /// 로컬 학습 키워드 파일 로드
         /// </summary>
-        public static LearnedKeywordsData LoadLearnedKeywords()
+        public static LearnedKeywordsData LoadLearnedKeywords(bool throwOnError = false)
         {
             // A missing file, unreadable file or malformed JSON all fall back to an empty set, so
-            // scoring goes on using the defaults only.
+            // scoring goes on using the defaults only. With throwOnError, an unreadable file or
+            // malformed JSON throws instead, so that a save does not overwrite it.
             try
             {
                 if (File.Exists(SavePath))
@@ -442,7 +443,7 @@ namespace Win11EvleLixCare.Core.Modules
                     if (data != null) return data;
                 }
             }
-            catch { }
+            catch when (!throwOnError) { }
             return new LearnedKeywordsData();
         }
 
@@ -496,7 +497,9 @@ namespace Win11EvleLixCare.Core.Modules
                 return $"매핑할 대상을 찾지 못했습니다. 카테고리 이름이나 ID를 확인해 주세요. (예: 프린터 스풀러 정리)";
             }
 
-            var data = LoadLearnedKeywords();
+            LearnedKeywordsData data;
+            try { data = LoadLearnedKeywords(true); }
+            catch { return "학습 실패: 기존 학습 데이터를 읽지 못했습니다."; }
             // 중복 검사
             data.Keywords.RemoveAll(k => k.Keyword.Equals(newKeyword, StringComparison.OrdinalIgnoreCase));
 
