@@ -461,8 +461,8 @@ namespace Win11EvleLixCare.Core.Modules
                 var options = new JsonSerializerOptions { WriteIndented = true };
                 string json = JsonSerializer.Serialize(data, options);
                 // This overwrites the file in place, which is not an atomic write. A failure
-                // partway through can leave a truncated file, and the next load would then treat
-                // it as empty.
+                // partway through can leave a truncated file, which scoring then treats as empty
+                // and a later learn refuses to overwrite.
                 File.WriteAllText(SavePath, json);
                 return true;
             }
