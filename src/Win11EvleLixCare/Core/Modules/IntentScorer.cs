@@ -387,8 +387,7 @@ namespace Win11EvleLixCare.Core.Modules
 
             foreach (var cat in categories)
             {
-                int s = cat.CalculateScore(query);
-                scored.Add(new IntentScoreResult { Category = cat, Score = s });
+                scored.Add(new IntentScoreResult { Category = cat, Score = cat.CalculateScore(query) });
             }
 
             // Ties keep their category order (see the note on _defaultCategories). Scores can be
@@ -488,13 +487,12 @@ namespace Win11EvleLixCare.Core.Modules
 
             // Only the default categories can be targets, so a learned keyword cannot define a new
             // category.
-            var allCategories = _defaultCategories;
-            var targetCat = allCategories.FirstOrDefault(c =>
+            var targetCat = _defaultCategories.FirstOrDefault(c =>
                 c.CategoryId.ToLower() == categoryNameOrId || (categoryNameOrId.Length > 0 && c.DisplayName.ToLower().Contains(categoryNameOrId)));
 
             if (targetCat == null)
             {
-                return $"매핑할 대상을 찾지 못했습니다. 카테고리 이름이나 ID를 확인해 주세요. (예: 프린터 스풀러 정리)";
+                return "매핑할 대상을 찾지 못했습니다. 카테고리 이름이나 ID를 확인해 주세요. (예: 프린터 스풀러 정리)";
             }
 
             LearnedKeywordsData data;
@@ -508,7 +506,7 @@ namespace Win11EvleLixCare.Core.Modules
                 Keyword = newKeyword,
                 CategoryId = targetCat.CategoryId,
                 Weight = 5, // 사용자 확정 키워드는 무조건 Primary 급(높은 우선권)
-                AddedAt = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+                AddedAt = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
             });
 
             if (!SaveLearnedKeywords(data)) return $"학습 실패: '{newKeyword}' 학습 데이터를 저장하지 못했습니다.";
