@@ -58,9 +58,8 @@ namespace Win11EvleLixCare.Core.Modules
             foreach (var pk in PrimaryKeywords)
             {
                 // Each keyword adds its weight at most once, however often it appears. Overlapping
-                // keywords stack, so "인터넷측정" alone gives +3 here and another +1 from nothing else,
-                // but "인터넷잘되고있어" also matches the internet_repair negatives "잘" and "잘되고", taking
-                // that category down by 4.
+                // keywords stack, so "인터넷잘되고있어" matches both internet_repair negatives "잘" and
+                // "잘되고", taking that category down by 4.
                 if (cleanQuery.Contains(pk.ToLower().Replace(" ", "")))
                 {
                     // The weights actually applied are 3/2/1/-2. Learned entries are sorted into
@@ -390,7 +389,7 @@ namespace Win11EvleLixCare.Core.Modules
                 scored.Add(new IntentScoreResult { Category = cat, Score = cat.CalculateScore(query) });
             }
 
-            // Ties keep their category order (see the note on _defaultCategories). Scores can be
+            // Ties keep their category order, as OrderByDescending is stable. Scores can be
             // negative, so negative categories end up at the bottom.
             return scored.OrderByDescending(r => r.Score).ToList();
         }
