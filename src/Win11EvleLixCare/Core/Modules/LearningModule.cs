@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace Win11EvleLixCare.Core.Modules
 {
